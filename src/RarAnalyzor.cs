@@ -1,0 +1,41 @@
+namespace JalsaVel
+{
+    public class NewFileEventArgs
+    {
+
+        public RARFileInfo fileInfo;
+
+        public NewFileEventArgs(RARFileInfo fileInfo)
+        {
+
+            this.fileInfo = fileInfo;
+
+        }
+
+    }
+
+    public class ExtractionProgressEventArgs
+    {
+
+        public string FileName;
+
+        public long FileSize;
+
+        public long BytesExtracted;
+
+        public double PercentComplete;
+
+        public bool ContinueOperation;
+
+        public ExtractionProgressEventArgs()
+        {
+
+            ContinueOperation = true;
+
+        }
+
+    }
+
+
+
+}

@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using ICSharpCode.SharpZipLib.Zip;
+
+namespace JalsaVel
+{
+    /// <summary>
+    /// Window文件解压类
+    /// </summary>
+    public class UnZipFloClass
+    {
+        public bool unZipFile(string TargetFile, string fileDir)
+
+        {
+
+            try
+
+            {
+
+                ZipInputStream s = new ZipInputStream(File.OpenRead(TargetFile.Trim()));
+
+                ZipEntry theEntry;
+
+                string path = string.Empty;
+
+                string baseDir = Path.GetFullPath(fileDir + @"\");
+
+                while ((theEntry = s.GetNextEntry()) != null)
+
+                {
+
+                    string directoryName = Path.GetDirectoryName(theEntry.Name);
+
+                   path = (directoryName == string.Empty ? fileDir : (fileDir + @"\" + directoryName));
+
+                    if (!Path.GetFullPath(path + @"\").StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
+
+                    {
+
+                        continue;
+
+                    }
+
+                    if (!Directory.Exists(path))
+
+                    {
+
+                        Directory.CreateDirectory(path);
+
+                    }
+
+                    string fileName = Path.GetFileName(theEntry.Name);
+
+                    if (fileName != string.Empty)
+
+                    {
+
+                        FileStream streamWriter = File.Create(path + @"\" + fileName);
+
+                        int size = 2048;
+
+                        byte[] data = new byte[2048];
+
+                        while (true)
+
+                        {
+
+                            size = s.Read(data, 0, data.Length);
+
+                            if (size > 0)
+
+                            {
+
+                                streamWriter.Write(data, 0, size);
+
+                            }
+
+                            else
+
+                            {
+
+                                break;
+
+                            }
+
+                        }
+
+                        streamWriter.Close();
+
+                    }
+
+                }
+
+                s.Close();   
+
+                return true ;
+
+            }
+
+            catch (Exception)
+ 
+            {   
+                return false ; 
+            }
+
+        }
+
+    }
+
+}
