@@ -36,6 +36,24 @@ namespace JalsaVel
 
     }
 
+    public class RARFileInfo
+    {
+    }
 
+    public class DataAvailableEventArgs
+    {
+    }
+
+    public class MissingVolumeEventArgs
+    {
+    }
+
+    public class NewVolumeEventArgs
+    {
+    }
+
+    public class PasswordRequiredEventArgs
+    {
+    }
 
 }
