@@ -18,8 +18,9 @@ namespace JalsaVel
             // into a command line. A null host returns false.
             if (host == null || !Regex.IsMatch(host, @"^[A-Za-z0-9.\-:]+$"))
                 return false;
-            // "-n 2" sends two echo requests. Success is judged by "TTL" appearing in the output.
-            string result = JalsaVel.General.invokCMD("ping " + host + " -n 2");
+            // cmd.exe runs the command after /c; "-n 2" sends two echo requests. Success is judged
+            // by "TTL" appearing in the output.
+            string result = JalsaVel.General.invokCMD("/c ping " + host + " -n 2");
             if (result.Contains("TTL"))
                 return true;
             return false;

@@ -206,11 +206,11 @@ namespace JalsaVel
                 {
                     folder[i].Attributes = FileAttributes.Normal;
                     // The subfolder name is appended for the recursive call and then cut back at
-                    // the last backslash, so FolderName points at this folder again before the
+                    // the last separator, so FolderName points at this folder again before the
                     // next iteration.
-                    FolderName = FolderName + @"\" + folder[i];
+                    FolderName = FolderName + Path.DirectorySeparatorChar + folder[i].Name;
                     FindNext(FolderName);
-                    FolderName = FolderName.Substring(0, FolderName.LastIndexOf(@"\"));
+                    FolderName = FolderName.Substring(0, FolderName.LastIndexOf(Path.DirectorySeparatorChar));
                 }
                 try
                 {
@@ -218,7 +218,7 @@ namespace JalsaVel
                     foreach (var item in fileNow)
                     {
                         item.Attributes = FileAttributes.Normal;
-                        File.Delete(DirectoryList + @"\" + item.Name);
+                        File.Delete(DirectoryList + Path.DirectorySeparatorChar.ToString() + item.Name);
                     }
                     // Runs only when every file was deleted without throwing; otherwise the folder
                     // stays and the caller's Directory.Delete reports the failure.
@@ -250,20 +250,20 @@ namespace JalsaVel
 
                 foreach (FileInfo file in fileinfo)
                 {
-                    // This is a substring test on the extensions string, so "jpg,png" matches
+                    // This is a substring test on the extensions string, so ".jpg,.png" matches
                     // ".jpg"; an empty string moves every file.
                     if (extends.Contains(file.Extension.ToLower()) || extends == "")
                     {
                         // File.Move will not overwrite, so an existing target file is deleted
                         // first.
-                        if (File.Exists(dest + @"\" + file.Name))
+                        if (File.Exists(dest + Path.DirectorySeparatorChar + file.Name))
                         {
-                            File.Delete(dest + @"\" + file.Name);
+                            File.Delete(dest + Path.DirectorySeparatorChar + file.Name);
                         }
                         // Called inside the loop so the target folder is created only when at
                         // least one file matches.
                         CreateDirectory(dest);
-                        File.Move(file.FullName, dest + @"\" + file.Name);
+                        File.Move(file.FullName, dest + Path.DirectorySeparatorChar + file.Name);
                     }
                 }
             }
@@ -473,9 +473,8 @@ namespace JalsaVel
                 var code = HttpUtility.UrlDecode(str.ToUpper(), utf8);
                 //将已经解码的字符再次进行编码
                 var encode = HttpUtility.UrlEncode(code, utf8).ToUpper();
-                // The comparison is against the original str, so lower-case escapes such as "%e4"
-                // never match and fall to GB2312.
-                if (str == encode)
+                // Both sides are upper-cased, so lower-case escapes such as "%e4" match too.
+                if (str.ToUpper() == encode)
                     encoding = System.Text.Encoding.UTF8;
                 else
                     encoding = System.Text.Encoding.GetEncoding("GB2312");
@@ -494,10 +493,10 @@ namespace JalsaVel
             {
                 Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + "log");
             }
-            // One file per local day, for example log\2024-05-01.txt, appended to across all calls
+            // One file per local day, for example 2024-05-01.txt in log, appended to across all calls
             // that day.
             var logPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, 
-                "log\\" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt");
+                "log" + Path.DirectorySeparatorChar + DateTime.Now.ToString("yyyy-MM-dd") + ".txt");
             // Each entry is the timestamp with the category in 【】 brackets, then a line with the
             // content followed by a blank line.
             var text = string.Format("{0}【{1}】\r\n 内容：{2}{3}\r\n",
@@ -680,10 +679,10 @@ namespace JalsaVel
         /// <param name="destination">解压路径</param>
         public static void uncompress(string source, string destination)
         {
-            // The trailing separator makes the root end in a backslash, so a sibling folder whose
+            // The trailing separator makes the root end in a separator, so a sibling folder whose
             // name merely starts with the destination name does not pass the prefix test in
             // IsInsideFolder.
-            var rootPath = Path.GetFullPath(destination + @"\");
+            var rootPath = Path.GetFullPath(destination + Path.DirectorySeparatorChar);
             using (var zipInputStream = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(File.OpenRead(source)))
             {
                 ICSharpCode.SharpZipLib.Zip.ZipEntry theEntry;
@@ -692,22 +691,22 @@ namespace JalsaVel
                     // Entries whose resolved path falls outside the destination root are skipped
                     // silently rather than failing the whole archive, so a partly extracted folder
                     // is a normal outcome.
-                    if (!IsInsideFolder(rootPath, destination + @"\" + theEntry.Name))
+                    if (!IsInsideFolder(rootPath, destination + Path.DirectorySeparatorChar + theEntry.Name))
                     {
                         continue;
                     }
                     string FileName = Path.GetFileName(theEntry.Name);
                     var DirectoryName = Path.GetDirectoryName(theEntry.Name);
-                    if (!Directory.Exists(destination + @"\" + DirectoryName))
+                    if (!Directory.Exists(destination + Path.DirectorySeparatorChar + DirectoryName))
                     {
-                        Directory.CreateDirectory(destination + @"\" + DirectoryName);
+                        Directory.CreateDirectory(destination + Path.DirectorySeparatorChar + DirectoryName);
                     }
                     if (FileName != String.Empty)
                     {
                         // The file is opened with the whole entry (its full name) appended to the
                         // destination, so nested entry paths land in the folders created just
                         // above; an existing file of the same name is overwritten.
-                        var streamWriter = new FileStream(destination + @"\" + theEntry, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
+                        var streamWriter = new FileStream(destination + Path.DirectorySeparatorChar + theEntry, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
 
                         // Copies the entry in 2048-byte chunks until Read returns 0, which marks
                         // the end of the current entry rather than of the archive.
@@ -736,10 +735,10 @@ namespace JalsaVel
 
         private static bool IsInsideFolder(string rootPath, string path)
         {
-            // Root and candidate both get exactly one trailing backslash so the StartsWith
-            // comparison is made on whole folder names, e.g. "C:\out\" does not match
-            // "C:\output\x".
-            var root = rootPath.TrimEnd('\\', '/') + @"\";
+            // Root and candidate both get exactly one trailing separator so the StartsWith
+            // comparison is made on whole folder names, e.g. "/out/" does not match
+            // "/output/x".
+            var root = rootPath.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             var relative = path.Substring(Math.Min(path.Length, path.IndexOf('\\') < 0 ? 0 : 0));
             // Paths with invalid characters, or a colon anywhere from the third character on, are
             // refused before GetFullPath runs, since GetFullPath would throw on the first and a
@@ -748,9 +747,9 @@ namespace JalsaVel
             {
                 return false;
             }
-            // GetFullPath collapses ".." segments, so an entry such as "..\x.txt" resolves above
+            // GetFullPath collapses ".." segments, so an entry such as "../x.txt" resolves above
             // the root and fails the prefix check.
-            var full = Path.GetFullPath(path).TrimEnd('\\', '/') + @"\";
+            var full = Path.GetFullPath(path).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             // The comparison ignores case because Windows paths are case-insensitive.
             return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
@@ -791,10 +790,10 @@ namespace JalsaVel
             for (int i = 0; i < fileList.Length; i++)
             {
                 string name = fileList[i].Substring(
-                                fileList[i].LastIndexOf("\\") + 1,
-                                fileList[i].Length - fileList[i].LastIndexOf("\\") - 1);
+                                fileList[i].LastIndexOf(Path.DirectorySeparatorChar) + 1,
+                                fileList[i].Length - fileList[i].LastIndexOf(Path.DirectorySeparatorChar) - 1);
                 // Existing target files are overwritten.
-                File.Copy(fileList[i], strToPath + "\\" + name, true);
+                File.Copy(fileList[i], strToPath + Path.DirectorySeparatorChar + name, true);
             }
 
             //获取源文件下所有的目录文件 
@@ -804,11 +803,11 @@ namespace JalsaVel
             {
                 // Recurses with the subfolder name appended to both source and target, so the
                 // whole tree is mirrored.
-                var path = strFromPath + @"\" + directory[i].ToString();
+                var path = strFromPath + Path.DirectorySeparatorChar + directory[i].Name;
                 //存放目标文件的字符串 
-                CopyFolder(path, strToPath + @"\" + path.Substring(
-                                                        path.LastIndexOf("\\") + 1,
-                                                        path.Length - path.LastIndexOf("\\") - 1));
+                CopyFolder(path, strToPath + Path.DirectorySeparatorChar + path.Substring(
+                                                        path.LastIndexOf(Path.DirectorySeparatorChar) + 1,
+                                                        path.Length - path.LastIndexOf(Path.DirectorySeparatorChar) - 1));
                 //递归调用自己，绑定源文件地址和目标文件地址 
             }
         }

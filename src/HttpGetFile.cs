@@ -97,7 +97,7 @@ namespace JalsaVel
                     {
                         Directory.CreateDirectory(path);
                     }
-                    FileStream fs = new FileStream(path + @"\" + fileName, FileMode.Create, FileAccess.Write);
+                    FileStream fs = new FileStream(path + Path.DirectorySeparatorChar + fileName, FileMode.Create, FileAccess.Write);
                     // The loop exits only when Read returns 0 at the end of the stream.
                     while (totleLenth > 0)
                     {

@@ -23,7 +23,7 @@ namespace JalsaVel
 
                 string path = string.Empty;
 
-                string baseDir = Path.GetFullPath(fileDir + @"\");
+                string baseDir = Path.GetFullPath(fileDir + Path.DirectorySeparatorChar);
 
                 while ((theEntry = s.GetNextEntry()) != null)
 
@@ -31,9 +31,9 @@ namespace JalsaVel
 
                     string directoryName = Path.GetDirectoryName(theEntry.Name);
 
-                   path = (directoryName == string.Empty ? fileDir : (fileDir + @"\" + directoryName));
+                   path = (directoryName == string.Empty ? fileDir : (fileDir + Path.DirectorySeparatorChar + directoryName));
 
-                    if (!Path.GetFullPath(path + @"\").StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
+                    if (!Path.GetFullPath(path + Path.DirectorySeparatorChar).StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
 
                     {
 
@@ -55,7 +55,7 @@ namespace JalsaVel
 
                     {
 
-                        FileStream streamWriter = File.Create(path + @"\" + fileName);
+                        FileStream streamWriter = File.Create(path + Path.DirectorySeparatorChar + fileName);
 
                         int size = 2048;
 

@@ -43,7 +43,7 @@ namespace JalsaVel
 
             if (filenames.Length == 0) // 空文件夹也写入压缩包
             {
-                string tempDir = strFile.Substring(staticFile.LastIndexOf("\\") + 1);
+                string tempDir = strFile.Substring(staticFile.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 ZipEntry dirEntry = new ZipEntry(tempDir);
 
                 dirEntry.DateTime = DateTime.Now;
@@ -66,7 +66,7 @@ namespace JalsaVel
 
                     byte[] buffer = new byte[fs.Length];
                     fs.Read(buffer, 0, buffer.Length);
-                    string tempfile = file.Substring(staticFile.LastIndexOf("\\") + 1);
+                    string tempfile = file.Substring(staticFile.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                     ZipEntry entry = new ZipEntry(tempfile);
 
                     entry.DateTime = DateTime.Now;
