@@ -43,14 +43,16 @@ namespace JalsaVel.Tests
             Assert.Matches("^[0-9A-F]{4}(-[0-9A-F]{4}){3}$", first);
             Assert.Equal(first, HardID.GetHardIdWithAppID("exam-app"));
             Assert.NotEqual(first, HardID.GetHardIdWithAppID("other-app"));
+            Assert.Matches("^[0-9A-F]{4}(-[0-9A-F]{4}){3}$", HardID.GetHardwareID(true, true, false, false, "zn"));
         }
 
         [Fact]
-        public void ShellExecuteAnswersForExistingAndMissingFolder()
+        public void ShellExecuteAnswersForExistingAndMissingFolderAndOpenFolderExecReachesIt()
         {
             Directory.CreateDirectory(root);
             Assert.Equal(42, (int)Common.ShellExecute(IntPtr.Zero, "open", root, "", "", 1));
             Assert.Equal(2, (int)Common.ShellExecute(IntPtr.Zero, "open", root + "-missing", "", "", 1));
+            FileManage.openFolderExec(root);
         }
 
         [Fact]
