@@ -79,16 +79,15 @@ namespace JalsaVel
                 }
 
                 WebRequest req = WebRequest.Create(url);
-                // GetResponse is outside the try, so a failed request throws instead of returning
-                // false.
-                WebResponse response = req.GetResponse();
-
-                // ContentLength is -1 when the server omits it. In that case the loop does not run
-                // and an empty file is created.
-                long totleLenth = response.ContentLength;
 
                 try
                 {
+                    WebResponse response = req.GetResponse();
+
+                    // ContentLength is -1 when the server omits it. In that case the loop does not run
+                    // and an empty file is created.
+                    long totleLenth = response.ContentLength;
+
                     Stream stream = response.GetResponseStream();
                     StreamReader br = new StreamReader(stream);
                     byte[] contentByte = new byte[4096];

@@ -22,10 +22,11 @@ namespace JalsaVel.Tests
         }
 
         [Fact]
-        public void StartDownloadZipRefusesUrlWithoutFileName()
+        public void StartDownloadZipRefusesUrlWithoutFileNameOrMissingFile()
         {
             string folder = Path.Combine(Path.GetTempPath(), "jalsavel-dl-" + Guid.NewGuid().ToString("N"));
             Assert.False(new HttpGetFile().StartDownloadZIP(new object[] { "http://127.0.0.1:" + port + "/files/", folder }));
+            Assert.False(new HttpGetFile().StartDownloadZIP(new object[] { "http://127.0.0.1:" + port + "/files/exam-9999.zip", folder }));
         }
 
         [Fact]
