@@ -38,6 +38,7 @@ namespace JalsaVel
             };
 
             p.Start();
+            p.Dispose();
         }
 
         /// <summary>
@@ -148,8 +149,10 @@ namespace JalsaVel
         public static string GetRegValue(string _strKey)
         {
 
-            RegistryKey regKey = Registry.ClassesRoot.OpenSubKey(_strKey);
-            return regKey.GetValue("").ToString();
+            using (RegistryKey regKey = Registry.ClassesRoot.OpenSubKey(_strKey))
+            {
+                return regKey.GetValue("").ToString();
+            }
         }
     }
 }

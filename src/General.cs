@@ -9,12 +9,17 @@ namespace JalsaVel
 {
 	public class General
 	{
+		// One generator for all calls, as new time-seeded ones made in quick succession repeat
+		// the same numbers; Random is not thread-safe, so calls take turns on it.
+		static readonly Random r = new Random();
+
 		public static int GenericRandom(int Max)
 		{
-			Random r = new Random();
 			// Max is exclusive and must be at least 0; with Max 10 the result is 0 to 9, and Max 0
 			// always gives 0.
-			int Num = r.Next(0, Max);
+			int Num;
+			lock (r)
+				Num = r.Next(0, Max);
 			return Num;
 		}
 
@@ -35,6 +40,7 @@ namespace JalsaVel
             // Output is read to the end before waiting, so the child never blocks on a full pipe.
             string res = cmd.StandardOutput.ReadToEnd();
 		    cmd.WaitForExit();
+			cmd.Dispose();
 			GC.Collect();
 		    return res;        
 		}

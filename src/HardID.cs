@@ -113,7 +113,7 @@ namespace JalsaVel
             {
                 foreach (ManagementObject obj in collection)
                 {
-                    BIOSSerialNumber = obj["SerialNumber"].ToString();
+                    BIOSSerialNumber = Convert.ToString(obj["SerialNumber"]);
                 }
             }
             return BIOSSerialNumber;
@@ -190,8 +190,9 @@ namespace JalsaVel
         {
             try
             {
+                // Disk drives carry the serial number, keyed by DeviceID (\\.\PHYSICALDRIVE0).
                 ManagementClass managementClass = new ManagementClass(
-        "Win32_DiskPartition");
+        "Win32_DiskDrive");
                 ManagementObjectCollection instances = managementClass.GetInstances();
                 Dictionary<string, string> dictionary = new Dictionary<string, string>();
                 foreach (ManagementObject managementObject in instances)
@@ -206,16 +207,18 @@ namespace JalsaVel
                 managementClass = new ManagementClass("Win32_LogicalDiskToPartition");
                 instances = managementClass.GetInstances();
                 string text = string.Empty;
+                // The partition ("Disk #0, Partition #1") that holds the system drive ("C:").
                 foreach (ManagementObject managementObject2 in instances)
                 {
-                    managementObject2.Properties["Dependent"].Value.ToString().ToLower();
-                    text = Regex.Match(managementObject2.Properties["Dependent"].Value.ToString()
+                    if (Regex.Match(managementObject2.Properties["Dependent"].Value.ToString().ToLower(), "(?<=\").*(?=\")").Value
+                        == Environment.GetEnvironmentVariable("SystemDrive").ToLower())
+                        text = Regex.Match(managementObject2.Properties["Antecedent"].Value.ToString()
         .ToLower(), "(?<=\").*(?=\")").Value;
                 }
                 foreach (KeyValuePair<string, string> keyValuePair in dictionary)
                 {
-                    if (Regex.IsMatch(keyValuePair.Key, "(?<=\").*(?=\")" + Regex.Match(text,
-@"(?<=disk #)\d").Value))
+                    if (Regex.IsMatch(keyValuePair.Key, "physicaldrive" + Regex.Match(text,
+@"(?<=disk #)\d+").Value + "$"))
                     {
                         string value2 = keyValuePair.Value;
                         return value2;
