@@ -117,9 +117,9 @@ namespace JalsaVel
             {
                 using (var streamReader = new StreamReader(path, Encoding.UTF8))
                 {
-                    // Returns the number of decoded characters, not bytes; a file holding "中文" in
-                    // UTF-8 is 6 bytes but gives 2. A missing or unreadable file gives 0.
-                    fileSize = streamReader.ReadToEnd().Length;
+                    // The size in bytes, read from the stream without reading the file. A missing
+                    // or unreadable file gives 0.
+                    fileSize = (int)streamReader.BaseStream.Length;
                     streamReader.Close();
                 }
             }
@@ -251,8 +251,9 @@ namespace JalsaVel
                 foreach (FileInfo file in fileinfo)
                 {
                     // This is a substring test on the extensions string, so ".jpg,.png" matches
-                    // ".jpg"; an empty string moves every file.
-                    if (extends.Contains(file.Extension.ToLower()) || extends == "")
+                    // ".jpg"; an empty string moves every file, and only it moves a file without an
+                    // extension.
+                    if ((file.Extension != "" && extends.Contains(file.Extension.ToLower())) || extends == "")
                     {
                         // File.Move will not overwrite, so an existing target file is deleted
                         // first.
@@ -288,6 +289,7 @@ namespace JalsaVel
         #endregion
 
         #region UnRar
+        [ThreadStatic]
         private static Unrar _unrar;
 
         /// <summary>
@@ -308,8 +310,8 @@ namespace JalsaVel
             }
             try
             {
-                // Kept in a static field, so concurrent calls share one instance and can close
-                // each other's archive.
+                // Kept in a field of each thread's own, so concurrent calls on other threads do not
+                // share one instance.
                 _unrar = new Unrar { DestinationPath = outpath, Password = "" };
 
                 _unrar.Open(inpath, Unrar.OpenMode.Extract);
@@ -399,9 +401,9 @@ namespace JalsaVel
             };
             p.StartInfo.Arguments = FolderPath;
             p.Start();
-            // Uses the process handle, not a window handle, so this move has no defined target
-            // window.
-            MoveWindow(p.Handle, 100, 200, 800, 600, true);
+            // Moves the main window once the new process has created it and waits for input.
+            p.WaitForInputIdle();
+            MoveWindow(p.MainWindowHandle, 100, 200, 800, 600, true);
         }
         [DllImport("user32.dll")]
         public static extern bool MoveWindow(IntPtr hWnd, int X, int Y, int nWidth, int nHeight, bool bRepaint);
@@ -592,7 +594,7 @@ namespace JalsaVel
         {
             try
             {
-                using (var fs = new FileStream(FileName, FileMode.Open))
+                using (var fs = new FileStream(FileName, FileMode.Open, FileAccess.Read))
                 {
                     // true selects Encoding.Default, the system ANSI code page, not GB2312 as
                     // such; it is GB2312 only on systems set to that code page.
@@ -706,27 +708,27 @@ namespace JalsaVel
                         // The file is opened with the whole entry (its full name) appended to the
                         // destination, so nested entry paths land in the folders created just
                         // above; an existing file of the same name is overwritten.
-                        var streamWriter = new FileStream(destination + Path.DirectorySeparatorChar + theEntry, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-
-                        // Copies the entry in 2048-byte chunks until Read returns 0, which marks
-                        // the end of the current entry rather than of the archive.
-                        int size = 2048;
-                        var data = new byte[2048];
-                        while (true)
+                        using (var streamWriter = new FileStream(destination + Path.DirectorySeparatorChar + theEntry, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
                         {
-                            size = zipInputStream.Read(data, 0, data.Length);
-                            if (size > 0)
+                            // Copies the entry in 2048-byte chunks until Read returns 0, which marks
+                            // the end of the current entry rather than of the archive.
+                            int size = 2048;
+                            var data = new byte[2048];
+                            while (true)
                             {
-                                streamWriter.Write(data, 0, size);
+                                size = zipInputStream.Read(data, 0, data.Length);
+                                if (size > 0)
+                                {
+                                    streamWriter.Write(data, 0, size);
+                                }
+                                else
+                                {
+                                    break;
+                                }
                             }
-                            else
-                            {
-                                break;
-                            }
+                            // The using block closes the writer on an exception while copying too.
+                            streamWriter.Close();
                         }
-                        // The writer is closed only on the normal path; an exception while copying
-                        // leaves the file handle open until finalization.
-                        streamWriter.Close();
                     }
                 }
 

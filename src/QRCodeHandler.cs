@@ -43,20 +43,24 @@ namespace JalsaVel
                 case "H": qrCode.QRCodeErrorCorrect = ThoughtWorks.QRCode.Codec.QRCodeEncoder.ERROR_CORRECTION.H; break;
                 default: qrCode.QRCodeErrorCorrect = ThoughtWorks.QRCode.Codec.QRCodeEncoder.ERROR_CORRECTION.H; break;
             }
+            Image image = null;
+            Image copyImage = null;
             try
             {
                 // The content is always encoded as UTF-8, whatever mode was chosen.
-                Image image = qrCode.Encode(QRString, Encoding.UTF8);
+                image = qrCode.Encode(QRString, Encoding.UTF8);
                 // FileMode.Create replaces any existing file at filePath.
-                System.IO.FileStream fs = new System.IO.FileStream(filePath, System.IO.FileMode.Create, System.IO.FileAccess.Write);
-                // The plain code is written as JPEG first, so a failure while adding the logo
-                // still leaves that file on disk.
-                image.Save(fs, System.Drawing.Imaging.ImageFormat.Jpeg);
-                fs.Close();
+                using (System.IO.FileStream fs = new System.IO.FileStream(filePath, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+                {
+                    // The plain code is written as JPEG first, so a failure while adding the logo
+                    // still leaves that file on disk.
+                    image.Save(fs, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    fs.Close();
+                }
 
                 if (hasLogo)
                 {
-                    Image copyImage = Image.FromFile(logoFilePath);
+                    copyImage = Image.FromFile(logoFilePath);
                     //创建副本的Graphics对象
                     Graphics g = Graphics.FromImage(image);
 
@@ -81,6 +85,14 @@ namespace JalsaVel
                 // Any failure, including a missing logo file or bad path, only turns the result
                 // false; no cause reaches the caller.
                 isSuccess = false;
+            }
+            finally
+            {
+                // The images are released on a failure too.
+                if (copyImage != null)
+                    copyImage.Dispose();
+                if (image != null)
+                    image.Dispose();
             }
             return isSuccess;
         }

@@ -13,11 +13,15 @@ namespace JalsaVel
 
         {
 
+            ZipInputStream s = null;
+
+            FileStream streamWriter = null;
+
             try
 
             {
 
-                ZipInputStream s = new ZipInputStream(File.OpenRead(TargetFile.Trim()));
+                s = new ZipInputStream(File.OpenRead(TargetFile.Trim()));
 
                 ZipEntry theEntry;
 
@@ -55,7 +59,7 @@ namespace JalsaVel
 
                     {
 
-                        FileStream streamWriter = File.Create(path + Path.DirectorySeparatorChar + fileName);
+                        streamWriter = File.Create(path + Path.DirectorySeparatorChar + fileName);
 
                         int size = 2048;
 
@@ -101,6 +105,16 @@ namespace JalsaVel
  
             {   
                 return false ; 
+            }
+
+            finally
+
+            {
+                // Releases the archive and the last output file when extraction fails part way.
+                if (streamWriter != null)
+                    streamWriter.Close();
+                if (s != null)
+                    s.Close();
             }
 
         }

@@ -22,11 +22,13 @@ namespace JalsaVel
                 strFile += Path.DirectorySeparatorChar;
             }
 
-            ZipOutputStream s = new ZipOutputStream(File.Create(strZip));
-            s.SetLevel(6);
-            zip(strFile, s, strFile);
-            s.Finish();
-            s.Close();
+            using (ZipOutputStream s = new ZipOutputStream(File.Create(strZip)))
+            {
+                s.SetLevel(6);
+                zip(strFile, s, strFile);
+                s.Finish();
+                s.Close();
+            }
         }
 
         /// <summary>

@@ -136,9 +136,12 @@ namespace JalsaVel.Tests
             Assert.True(FileManage.Exist(Path.Combine(root, "u.txt")));
             Assert.True(FileManage.GetModifyTime(Path.Combine(root, "u.txt")));
             Assert.False(FileManage.GetModifyTime(Path.Combine(root, "none.txt")));
-            Assert.Equal(8, FileManage.GetFileSize(Path.Combine(root, "u.txt")));
+            // The size in bytes: a byte-order mark, two three-byte characters and six more bytes.
+            Assert.Equal(15, FileManage.GetFileSize(Path.Combine(root, "u.txt")));
             Assert.Equal("中文\nline2", FileManage.ReadFile(root, "u.txt", false));
-            Assert.Equal("plain", FileManage.ReadFile(Path.Combine(root, "d.txt"), true));
+            // A file that another stream holds open for reading can still be read.
+            using (File.OpenRead(Path.Combine(root, "d.txt")))
+                Assert.Equal("plain", FileManage.ReadFile(Path.Combine(root, "d.txt"), true));
             Assert.Equal("plain", FileManage.ReadFile("", Path.Combine(root, "d.txt"), true));
             Assert.Equal("", FileManage.ReadFile(Path.Combine(root, "none.txt"), false));
             Assert.Equal(new[] { "plain" }, FileManage.GetFileLines(Path.Combine(root, "d.txt")).ToArray());
