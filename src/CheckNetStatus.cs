@@ -79,6 +79,7 @@ namespace JalsaVel
             {
                 re = false;
             }
+            testPing.Dispose();
             return re;
         }
 

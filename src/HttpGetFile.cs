@@ -84,8 +84,8 @@ namespace JalsaVel
                 {
                     WebResponse response = req.GetResponse();
 
-                    // ContentLength is -1 when the server omits it. In that case the loop does not run
-                    // and an empty file is created.
+                    // ContentLength is -1 when the server omits it, as in a chunked response; the
+                    // loop then reads to the end of the stream, and only a length of 0 skips it.
                     long totleLenth = response.ContentLength;
 
                     Stream stream = response.GetResponseStream();
@@ -98,7 +98,7 @@ namespace JalsaVel
                     }
                     FileStream fs = new FileStream(path + Path.DirectorySeparatorChar + fileName, FileMode.Create, FileAccess.Write);
                     // The loop exits only when Read returns 0 at the end of the stream.
-                    while (totleLenth > 0)
+                    while (totleLenth != 0)
                     {
                         int rlenth = stream.Read(contentByte, wlenth, 4096);
                         if (rlenth == 0)

@@ -67,16 +67,19 @@ namespace JalsaVel
             // IPPort[0] must be an IP literal and IPPort[1] a decimal port. Only SocketException
             // is caught, so a refused connection gives null, while a parse error still throws.
             Socket returnSocket = null;
+            Socket tempSocket = null;
             try
             {
                 IPEndPoint endpoint = new IPEndPoint(System.Net.IPAddress.Parse(IPPort[0]), Convert.ToInt32(IPPort[1]));
-                Socket tempSocket = new Socket(endpoint.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
+                tempSocket = new Socket(endpoint.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
                 tempSocket.Connect(endpoint);
                 if (tempSocket.Connected)
                 { returnSocket = tempSocket; }
             }
             catch (SocketException)
             {
+                if (tempSocket != null)
+                    tempSocket.Close();
             }
             return returnSocket;
         }
@@ -132,7 +135,8 @@ namespace JalsaVel
             //构建报文头：Request行、Request Header
             string httpgetstringfull;
             bool bNeedPost = false;
-            // When pRP is given, Content-Length is always written from uiPostLen, even for GET.
+            // When pRP is given, Content-Length is always written from the byte length of
+            // pPostData, even for GET.
             if (pRP != null)
             {
                 //若有请求参数，构建POST请求报文
@@ -147,7 +151,7 @@ namespace JalsaVel
                 httpgetstringfull += "User-Agent:Mozilla/4.0(compatible;MSIE 9.0;Windows NT 5.1;SV1)\r\n";
                 httpgetstringfull += "Content-Length:";
 
-                string strPostLen = String.Format("{0:D}\r\n\r\n", pRP.uiPostLen);
+                string strPostLen = String.Format("{0:D}\r\n\r\n", Encoding.Default.GetByteCount(pRP.pPostData));
                 httpgetstringfull += strPostLen;
 
                 // If the body is no longer than uiPostLen, it goes out in a second send after the
@@ -205,6 +209,7 @@ namespace JalsaVel
             catch (SocketException ex)
             {
                 Console.WriteLine("Exception:{0}  errorcode:{1}", ex.Message, ex.ErrorCode);
+                connectedSocket.Close();
                 return ex.Message + " errorcode " + ex.ErrorCode.ToString();
 
             }
@@ -218,14 +223,16 @@ namespace JalsaVel
                     do
                     {
                         //发送POST报文体
+                        // Each pass sends what is left of the body, so it goes out once.
                         arrayByte = Encoding.Default.GetBytes(pRP.pPostData);
-                        int sendBytes = connectedSocket.Send(arrayByte, arrayByte.Length, SocketFlags.None);
+                        int sendBytes = connectedSocket.Send(arrayByte, totalbytes, arrayByte.Length - totalbytes, SocketFlags.None);
                         totalbytes += sendBytes;
-                    } while (totalbytes < pRP.uiPostLen);
+                    } while (totalbytes < arrayByte.Length);
                 }
                 catch (SocketException ex)
                 {
                     Console.WriteLine("Exception:{0}  errorcode:{1}", ex.Message, ex.ErrorCode);
+                    connectedSocket.Close();
                     return ex.Message + " errorcode " + ex.ErrorCode.ToString();
 
                 }
@@ -260,8 +267,10 @@ namespace JalsaVel
             catch (SocketException ex)
             {
                 Console.WriteLine("Exception:{0}  errorcode:{1}", ex.Message, ex.ErrorCode);
+                connectedSocket.Close();
                 return ex.Message + " errorcode " + ex.ErrorCode.ToString();
             }
+            connectedSocket.Close();
             byte[] array = all.ToArray();
             // The whole raw response, including the status line and headers, is decoded as UTF-8.
             // It follows a line naming the host.
@@ -288,7 +297,7 @@ namespace JalsaVel
             //边界符
             String startboundaryStr = "FLASH_UPLOADER_" + DateTime.Now.Ticks.ToString("x");
             //结束边界符
-            byte[] endBoundaryBytes = System.Text.Encoding.ASCII.GetBytes("--" + startboundaryStr + "\r\n");
+            byte[] endBoundaryBytes = System.Text.Encoding.ASCII.GetBytes("\r\n--" + startboundaryStr + "--\r\n");
 
             //报文头
             StringBuilder postHeader = new StringBuilder();

@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using JalsaVel;
 using Xunit;
@@ -57,33 +58,69 @@ namespace JalsaVel.Tests
             Assert.Equal("无效地址！", SocketHttpPost.WebRequest("https://127.0.0.1/", null));
         }
 
-        [Fact]
-        public void WebRequestPostsItsBody()
+        /// <summary>
+        /// Reads one request's head and as many body bytes as its Content-Length gives, answers with
+        /// the reply, and waits for the client to close its end; it throws if that takes 5 s.
+        /// </summary>
+        static Task<string> ServeOnce(TcpListener listener, string reply)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            Task<string> server = Task.Run(() =>
+            return Task.Run(() =>
             {
                 using (TcpClient client = listener.AcceptTcpClient())
                 {
                     NetworkStream stream = client.GetStream();
+                    stream.ReadTimeout = 5000;
                     var buffer = new byte[4096];
                     string received = "";
-                    int count;
-                    // Reads the head, then the 11 bytes of the body.
-                    while ((received.IndexOf("\r\n\r\n") < 0 || received.Length < received.IndexOf("\r\n\r\n") + 4 + 11)
+                    int count, head;
+                    while (((head = received.IndexOf("\r\n\r\n")) < 0
+                            || received.Length < head + 4 + int.Parse("0" + Regex.Match(received.Substring(0, head), @"Content-Length:\s*(\d+)").Groups[1].Value))
                            && (count = stream.Read(buffer, 0, buffer.Length)) > 0)
-                        received += Encoding.ASCII.GetString(buffer, 0, count);
-                    byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 5\r\n\r\nsaved");
-                    stream.Write(reply, 0, reply.Length);
+                        received += Encoding.UTF8.GetString(buffer, 0, count);
+                    byte[] answer = Encoding.ASCII.GetBytes(reply);
+                    stream.Write(answer, 0, answer.Length);
+                    client.Client.Shutdown(SocketShutdown.Send);
+                    while (stream.Read(buffer, 0, buffer.Length) > 0)
+                    {
+                    }
                     return received;
                 }
             });
-            var post = new RequestParam { bPost = true, pPostData = "id=7&ok=yes", uiPostLen = 11 };
-            string answer = SocketHttpPost.WebRequest("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/feedback", post);
+        }
+
+        [Fact]
+        public void StartDownloadZipSavesResponseWithoutContentLength()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Task<string> server = ServeOnce(listener, "HTTP/1.1 200 OK\r\nTransfer-Encoding: chunked\r\nConnection: close\r\n\r\n5\r\nexam \r\n4\r\nzip!\r\n0\r\n\r\n");
+            string folder = Path.Combine(Path.GetTempPath(), "jalsavel-dl-" + Guid.NewGuid().ToString("N"));
+            string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/files/exam-1.zip";
+
+            Assert.True(new HttpGetFile().StartDownloadZIP(new object[] { url, folder }));
+            Assert.StartsWith("GET /files/exam-1.zip HTTP/1.1\r\n", server.Result);
             listener.Stop();
+            Assert.Equal("exam zip!", File.ReadAllText(Path.Combine(folder, "exam-1.zip")));
+        }
+
+        /// <summary>
+        /// The body goes out once with its own length, whether uiPostLen is larger than the body (the
+        /// body follows the head) or left at 0 for text (the body goes with the head), and the socket
+        /// is closed after the answer.
+        /// </summary>
+        [Theory]
+        [InlineData(100)]
+        [InlineData(0)]
+        public void WebRequestPostsItsBodyOnce(int uiPostLen)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Task<string> server = ServeOnce(listener, "HTTP/1.1 200 OK\r\nContent-Length: 5\r\n\r\nsaved");
+            var post = new RequestParam { bPost = true, pPostData = "id=7&ok=yes", uiPostLen = uiPostLen };
+            string answer = SocketHttpPost.WebRequest("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/feedback", post);
 
             Assert.StartsWith("POST /feedback HTTP/1.1\r\n", server.Result);
+            listener.Stop();
             Assert.Contains("Content-Length:11\r\n", server.Result);
             Assert.EndsWith("\r\n\r\nid=7&ok=yes", server.Result);
             Assert.EndsWith("saved", answer);

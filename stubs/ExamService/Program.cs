@@ -85,7 +85,8 @@ namespace ExamService
 
         /// <summary>
         /// MyUploader frames a file as "--B", a blank line, "--" and the file name, three line ends,
-        /// the bytes of the file, then "--B" and a line end, B being the boundary of its Content-Type.
+        /// the bytes of the file, then the closing delimiter "\r\n--B--", B being the boundary of its
+        /// Content-Type. A body without that delimiter is refused.
         /// </summary>
         static string Upload(string contentType, byte[] body)
         {
@@ -94,7 +95,10 @@ namespace ExamService
             int headEnd = text.IndexOf("\r\n\r\n\r\n", ("--" + boundary).Length);
             string name = Path.GetFileName(text.Substring(0, headEnd).Split('\n').Last().Trim().TrimStart('-'));
             int start = Encoding.UTF8.GetByteCount(text.Substring(0, headEnd + 6));
-            int length = body.Length - start - Encoding.ASCII.GetByteCount("--" + boundary + "\r\n");
+            // Latin-1 gives one character a byte, so the delimiter's index is its byte offset.
+            int length = Encoding.GetEncoding("ISO-8859-1").GetString(body).LastIndexOf("\r\n--" + boundary + "--") - start;
+            if (length < 0)
+                throw new InvalidDataException("no closing delimiter");
             using (var file = File.Create(Path.Combine(work, "uploads", name)))
                 file.Write(body, start, length);
             return name + " " + length;
