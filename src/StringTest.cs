@@ -17,11 +17,11 @@ namespace JalsaVel
         {
             DESCryptoServiceProvider provider = new DESCryptoServiceProvider();
             byte[] keyIV = Encoding.Unicode.GetBytes(encryptKey);
-            byte[] buffer2 = Encoding.Unicode.GetBytes(str);
+            byte[] inputByteArray = Encoding.Unicode.GetBytes(str);
             MemoryStream ms = new MemoryStream();
-            CryptoStream stream2 = new CryptoStream(ms, provider.CreateEncryptor(keyIV, keyIV), CryptoStreamMode.Write);
-            stream2.Write(buffer2, 0, buffer2.Length);
-            stream2.FlushFinalBlock();
+            CryptoStream cryptoStream = new CryptoStream(ms, provider.CreateEncryptor(keyIV, keyIV), CryptoStreamMode.Write);
+            cryptoStream.Write(inputByteArray, 0, inputByteArray.Length);
+            cryptoStream.FlushFinalBlock();
             return Convert.ToBase64String(ms.ToArray());
 
         }
@@ -40,9 +40,9 @@ namespace JalsaVel
                 byte[] keyIV = Encoding.Unicode.GetBytes(encryptKey);
                 byte[] inputByteArray = Convert.FromBase64String(str);
                 MemoryStream ms = new MemoryStream();
-                CryptoStream stream2 = new CryptoStream(ms, provider.CreateDecryptor(keyIV, keyIV), CryptoStreamMode.Write);
-                stream2.Write(inputByteArray, 0, inputByteArray.Length);
-                stream2.FlushFinalBlock();
+                CryptoStream cryptoStream = new CryptoStream(ms, provider.CreateDecryptor(keyIV, keyIV), CryptoStreamMode.Write);
+                cryptoStream.Write(inputByteArray, 0, inputByteArray.Length);
+                cryptoStream.FlushFinalBlock();
                 return Encoding.Unicode.GetString(ms.ToArray());
 
             }
