@@ -59,7 +59,7 @@ namespace JalsaVel
 
             }
 
-            catch (Exception ex)
+            catch (Exception)
             {
 
                 CpuID = "";
@@ -94,7 +94,7 @@ namespace JalsaVel
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 MAC = "";
             }
@@ -129,15 +129,15 @@ namespace JalsaVel
                 {
                     return "缺少“HardwareID.dll”文件";
                 }
-                string str1 = HardID.GetDllVer();
+                string dllVersion = HardID.GetDllVer();
                 //判断版本号
-                if (str1.Contains("1.0.0.1") == false)
+                if (dllVersion.Contains("1.0.0.1") == false)
                 {
                     return "请使用最新版的“HardwareID.dll”文件";
                 }
-                string str = HardID.GetHardwareIDWithAppID(spwd, true, false, true, false, "zn");
+                string hardwareId = HardID.GetHardwareIDWithAppID(spwd, true, false, true, false, "zn");
 
-                return string.IsNullOrEmpty(str) ? "获取失败" : str;
+                return string.IsNullOrEmpty(hardwareId) ? "获取失败" : hardwareId;
 
             }
             catch (Exception ex)
@@ -150,7 +150,7 @@ namespace JalsaVel
 
         public static string GetDiskSerialNumber()
         {
-            string text2;
+            string serialNumber;
             try
             {
                 ManagementObjectSearcher searcher = new ManagementObjectSearcher
@@ -163,28 +163,28 @@ namespace JalsaVel
                 ManagementBaseObject current = mo.Current;
                 if (mo == null)
                 {
-                    text2 = string.Empty;
+                    serialNumber = string.Empty;
                 }
                 else
                 {
-                    object value2 = current.Properties["SerialNumber"].Value;
-                    if (value2 != null && value2 != DBNull.Value)
+                    object serialValue = current.Properties["SerialNumber"].Value;
+                    if (serialValue != null && serialValue != DBNull.Value)
                     {
-                        text2 = value2.ToString().Trim();
+                        serialNumber = serialValue.ToString().Trim();
                     }
                     else
                     {
-                        string text3 = current.Properties["FirmwareRevision"].Value.ToString();
-                        text2 = text3.Length > 8 ? text3.Substring(text3.Length - 8) : text3;
+                        string firmwareRevision = current.Properties["FirmwareRevision"].Value.ToString();
+                        serialNumber = firmwareRevision.Length > 8 ? firmwareRevision.Substring(firmwareRevision.Length - 8) : firmwareRevision;
                     }
                 }
             }
             catch
             {
-                text2 = string.Empty;
+                serialNumber = string.Empty;
             }
 
-            return text2;
+            return serialNumber;
         }
         public static string GetCurrentSystemDiskSerialNumber()
         {
@@ -194,42 +194,40 @@ namespace JalsaVel
                 ManagementClass managementClass = new ManagementClass(
         "Win32_DiskDrive");
                 ManagementObjectCollection instances = managementClass.GetInstances();
-                Dictionary<string, string> dictionary = new Dictionary<string, string>();
+                Dictionary<string, string> serialByDeviceId = new Dictionary<string, string>();
                 foreach (ManagementObject managementObject in instances)
                 {
-                    string b = managementObject.Properties["DeviceID"].Value.ToString().ToLower()
+                    string deviceId = managementObject.Properties["DeviceID"].Value.ToString().ToLower()
         .Trim();
-                    string value = ((string)managementObject.Properties["SerialNumber"].Value) ??
+                    string serialNumber = ((string)managementObject.Properties["SerialNumber"].Value) ??
                         string.Empty;
-                    value = value.Trim();
-                    dictionary.Add(b, value);
+                    serialNumber = serialNumber.Trim();
+                    serialByDeviceId.Add(deviceId, serialNumber);
                 }
                 managementClass = new ManagementClass("Win32_LogicalDiskToPartition");
                 instances = managementClass.GetInstances();
-                string text = string.Empty;
+                string partition = string.Empty;
                 // The partition ("Disk #0, Partition #1") that holds the system drive ("C:").
-                foreach (ManagementObject managementObject2 in instances)
+                foreach (ManagementObject mapping in instances)
                 {
-                    if (Regex.Match(managementObject2.Properties["Dependent"].Value.ToString().ToLower(), "(?<=\").*(?=\")").Value
+                    if (Regex.Match(mapping.Properties["Dependent"].Value.ToString().ToLower(), "(?<=\").*(?=\")").Value
                         == Environment.GetEnvironmentVariable("SystemDrive").ToLower())
-                        text = Regex.Match(managementObject2.Properties["Antecedent"].Value.ToString()
+                        partition = Regex.Match(mapping.Properties["Antecedent"].Value.ToString()
         .ToLower(), "(?<=\").*(?=\")").Value;
                 }
-                foreach (KeyValuePair<string, string> keyValuePair in dictionary)
+                foreach (KeyValuePair<string, string> keyValuePair in serialByDeviceId)
                 {
-                    if (Regex.IsMatch(keyValuePair.Key, "physicaldrive" + Regex.Match(text,
+                    if (Regex.IsMatch(keyValuePair.Key, "physicaldrive" + Regex.Match(partition,
 @"(?<=disk #)\d+").Value + "$"))
                     {
-                        string value2 = keyValuePair.Value;
-                        return value2;
+                        return keyValuePair.Value;
                     }
                 }
                 return string.Empty;
             }
             catch
             {
-                string value2 = string.Empty;
-                return value2;
+                return string.Empty;
             }
         }
 
