@@ -86,27 +86,24 @@ namespace JalsaVel
 
                     // ContentLength is -1 when the server omits it, as in a chunked response; the
                     // loop then reads to the end of the stream, and only a length of 0 skips it.
-                    long totleLenth = response.ContentLength;
+                    long totalLength = response.ContentLength;
 
                     Stream stream = response.GetResponseStream();
-                    StreamReader br = new StreamReader(stream);
                     byte[] contentByte = new byte[4096];
-                    int wlenth = 0;
                     if (!Directory.Exists(path))
                     {
                         Directory.CreateDirectory(path);
                     }
                     FileStream fs = new FileStream(path + Path.DirectorySeparatorChar + fileName, FileMode.Create, FileAccess.Write);
                     // The loop exits only when Read returns 0 at the end of the stream.
-                    while (totleLenth != 0)
+                    while (totalLength != 0)
                     {
-                        int rlenth = stream.Read(contentByte, wlenth, 4096);
-                        if (rlenth == 0)
+                        int readLength = stream.Read(contentByte, 0, contentByte.Length);
+                        if (readLength == 0)
                             break;
-                        fs.Write(contentByte, 0, rlenth);
+                        fs.Write(contentByte, 0, readLength);
                     }
                     stream.Close();
-                    br.Close();
                     fs.Close();
                     return true;
                 }
