@@ -36,7 +36,7 @@ namespace JalsaVel
             // The returned value is cut to the 1024-character buffer, so longer INI values come
             // back truncated.
             var sb = new StringBuilder(1024);
-            GetPrivateProfileString(section, key, def, sb, 1024, fileName);
+            GetPrivateProfileString(section, key, def, sb, sb.Capacity, fileName);
             return sb.ToString();
         }
         #endregion
@@ -52,8 +52,8 @@ namespace JalsaVel
         {
             try
             {
-                var d1 = new DirectoryInfo(path); //源目录
-                var fileinfo = d1.GetFiles();
+                var sourceFolder = new DirectoryInfo(path); //源目录
+                var fileinfo = sourceFolder.GetFiles();
                 foreach (FileInfo file in fileinfo)
                 {
                     // The extension is compared case-insensitively and must include the leading
@@ -174,10 +174,10 @@ namespace JalsaVel
                 {
                     return true;
                 }
-                // FindNext removes the contents and, when it can, the folder itself, so the folder
+                // DeleteFolderTree removes the contents and, when it can, the folder itself, so the folder
                 // may already be gone by the next check; Directory.Delete below only runs if some
                 // part was left, and it throws on a non-empty folder, which becomes false.
-                FindNext(Path);
+                DeleteFolderTree(Path);
                 if (!Directory.Exists(Path))
                 {
                     return true;
@@ -196,29 +196,29 @@ namespace JalsaVel
         /// folder itself is deleted; any error is swallowed, so the caller has to check whether the
         /// folder still exists.
         /// </summary>
-        private static void FindNext(string FolderName)
+        private static void DeleteFolderTree(string FolderName)
         {
-            var DirectoryList = new DirectoryInfo(FolderName);
-            var folder = DirectoryList.GetDirectories();
+            var directory = new DirectoryInfo(FolderName);
+            var subFolders = directory.GetDirectories();
             try
             {
-                for (var i = 0; i < folder.Length; i++)
+                for (var i = 0; i < subFolders.Length; i++)
                 {
-                    folder[i].Attributes = FileAttributes.Normal;
+                    subFolders[i].Attributes = FileAttributes.Normal;
                     // The subfolder name is appended for the recursive call and then cut back at
                     // the last separator, so FolderName points at this folder again before the
                     // next iteration.
-                    FolderName = FolderName + Path.DirectorySeparatorChar + folder[i].Name;
-                    FindNext(FolderName);
+                    FolderName = FolderName + Path.DirectorySeparatorChar + subFolders[i].Name;
+                    DeleteFolderTree(FolderName);
                     FolderName = FolderName.Substring(0, FolderName.LastIndexOf(Path.DirectorySeparatorChar));
                 }
                 try
                 {
-                    var fileNow = DirectoryList.GetFiles();
-                    foreach (var item in fileNow)
+                    var files = directory.GetFiles();
+                    foreach (var item in files)
                     {
                         item.Attributes = FileAttributes.Normal;
-                        File.Delete(DirectoryList + Path.DirectorySeparatorChar.ToString() + item.Name);
+                        File.Delete(directory + Path.DirectorySeparatorChar.ToString() + item.Name);
                     }
                     // Runs only when every file was deleted without throwing; otherwise the folder
                     // stays and the caller's Directory.Delete reports the failure.
@@ -245,8 +245,8 @@ namespace JalsaVel
         {
             try
             {
-                var d1 = new DirectoryInfo(path); //源目录
-                var fileinfo = d1.GetFiles();
+                var sourceFolder = new DirectoryInfo(path); //源目录
+                var fileinfo = sourceFolder.GetFiles();
 
                 foreach (FileInfo file in fileinfo)
                 {
@@ -281,9 +281,7 @@ namespace JalsaVel
         /// <param name="path">文件夹全路径</param>
         public static DirectoryInfo[] GetDirectorys(string path)
         {
-            var d1 = new DirectoryInfo(path);
-            var folds = d1.GetDirectories();
-            return folds;
+            return new DirectoryInfo(path).GetDirectories();
         }
 
         #endregion
@@ -741,11 +739,10 @@ namespace JalsaVel
             // comparison is made on whole folder names, e.g. "/out/" does not match
             // "/output/x".
             var root = rootPath.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
-            var relative = path.Substring(Math.Min(path.Length, path.IndexOf('\\') < 0 ? 0 : 0));
             // Paths with invalid characters, or a colon anywhere from the third character on, are
             // refused before GetFullPath runs, since GetFullPath would throw on the first and a
             // colon there can name an alternate data stream.
-            if (path.IndexOfAny(Path.GetInvalidPathChars()) >= 0 || relative.IndexOf(':', Math.Min(relative.Length, 2)) >= 0)
+            if (path.IndexOfAny(Path.GetInvalidPathChars()) >= 0 || path.IndexOf(':', Math.Min(path.Length, 2)) >= 0)
             {
                 return false;
             }
