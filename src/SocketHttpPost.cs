@@ -104,31 +104,31 @@ namespace JalsaVel
             {
                 return "无效地址！";
             }
-            int pos1 = strURL.IndexOf(':', 8);
-            int pos2 = strURL.IndexOf('/', 8);
-            if (pos1 == -1 && pos2 == -1)
+            int colonIndex = strURL.IndexOf(':', 8);
+            int slashIndex = strURL.IndexOf('/', 8);
+            if (colonIndex == -1 && slashIndex == -1)
             {
                 strIP = strURL.Substring(7);
                 strPath = "/";
             }
-            else if (pos2 != -1)
+            else if (slashIndex != -1)
             {
                 // A ':' that comes after the first '/' is part of the path, so the port stays 80.
-                if (pos1 != -1 && pos2 > pos1)
+                if (colonIndex != -1 && slashIndex > colonIndex)
                 {
-                    strIP = strURL.Substring(7, pos1 - 7);
-                    port = Convert.ToInt32(strURL.Substring(pos1 + 1, pos2 - 1 - pos1));
+                    strIP = strURL.Substring(7, colonIndex - 7);
+                    port = Convert.ToInt32(strURL.Substring(colonIndex + 1, slashIndex - 1 - colonIndex));
                 }
                 else
                 {
-                    strIP = strURL.Substring(7, pos2 - 7);
+                    strIP = strURL.Substring(7, slashIndex - 7);
                 }
-                strPath = strURL.Substring(pos2);
+                strPath = strURL.Substring(slashIndex);
             }
-            else if (pos1 != -1)
+            else if (colonIndex != -1)
             {
-                strIP = strURL.Substring(7, pos1 - 7);
-                port = Convert.ToInt32(strURL.Substring(pos1 + 1));
+                strIP = strURL.Substring(7, colonIndex - 7);
+                port = Convert.ToInt32(strURL.Substring(colonIndex + 1));
                 strPath = "/";
             }
 
@@ -260,7 +260,6 @@ namespace JalsaVel
                     Array.Copy(receiveArray, 0, tmpArray, 0, rcvBytes);
                     all.AddRange(tmpArray);
 
-                    receiveArray = null;
                     receiveArray = new byte[4096];
                 } while (rcvBytes > 0);
             }
