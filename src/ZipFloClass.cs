@@ -34,7 +34,7 @@ namespace JalsaVel
         /// <summary>
         /// 递归遍历目录
         /// </summary>
-        private void zip(string strFile, ZipOutputStream s, string staticFile)
+        private void zip(string strFile, ZipOutputStream s, string rootFolder)
         {
             if (strFile[strFile.Length - 1] != Path.DirectorySeparatorChar)
             {
@@ -45,7 +45,7 @@ namespace JalsaVel
 
             if (filenames.Length == 0) // 空文件夹也写入压缩包
             {
-                string tempDir = strFile.Substring(staticFile.LastIndexOf(Path.DirectorySeparatorChar) + 1);
+                string tempDir = strFile.Substring(rootFolder.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 ZipEntry dirEntry = new ZipEntry(tempDir);
 
                 dirEntry.DateTime = DateTime.Now;
@@ -57,7 +57,7 @@ namespace JalsaVel
 
                 if (Directory.Exists(file))
                 {
-                    zip(file, s, staticFile);
+                    zip(file, s, rootFolder);
 
                 }
 
@@ -68,7 +68,7 @@ namespace JalsaVel
 
                     byte[] buffer = new byte[fs.Length];
                     fs.Read(buffer, 0, buffer.Length);
-                    string tempfile = file.Substring(staticFile.LastIndexOf(Path.DirectorySeparatorChar) + 1);
+                    string tempfile = file.Substring(rootFolder.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                     ZipEntry entry = new ZipEntry(tempfile);
 
                     entry.DateTime = DateTime.Now;
