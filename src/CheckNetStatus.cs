@@ -20,7 +20,7 @@ namespace JalsaVel
                 return false;
             // cmd.exe runs the command after /c; "-n 2" sends two echo requests. Success is judged
             // by "TTL" appearing in the output.
-            string result = JalsaVel.General.invokCMD("/c ping " + host + " -n 2");
+            string result = General.invokCMD("/c ping " + host + " -n 2");
             if (result.Contains("TTL"))
                 return true;
             return false;
@@ -64,7 +64,7 @@ namespace JalsaVel
         /// <returns></returns>
         public bool MyPing(string IP)
         {
-            bool re = true;
+            bool reachable = true;
             Ping testPing = new Ping();
             try
             {
@@ -72,15 +72,15 @@ namespace JalsaVel
                 PingReply reply = testPing.Send(IP);
                 if (reply.Status != IPStatus.Success)
                 {
-                    re = false;
+                    reachable = false;
                 }
             }
             catch
             {
-                re = false;
+                reachable = false;
             }
             testPing.Dispose();
-            return re;
+            return reachable;
         }
 
         /// <summary>

@@ -11,15 +11,15 @@ namespace JalsaVel
 	{
 		// One generator for all calls, as new time-seeded ones made in quick succession repeat
 		// the same numbers; Random is not thread-safe, so calls take turns on it.
-		static readonly Random r = new Random();
+		static readonly Random random = new Random();
 
 		public static int GenericRandom(int Max)
 		{
 			// Max is exclusive and must be at least 0; with Max 10 the result is 0 to 9, and Max 0
 			// always gives 0.
 			int Num;
-			lock (r)
-				Num = r.Next(0, Max);
+			lock (random)
+				Num = random.Next(0, Max);
 			return Num;
 		}
 
