@@ -109,7 +109,7 @@ namespace JalsaVel
         private static string TryGetSoftwarePath(string regPath, string keyName)
         {
             RegistryKey localKey = null;
-            RegistryKey regKey = null; ;
+            RegistryKey regKey = null;
 
             try
             {

@@ -80,7 +80,7 @@ namespace JalsaVel
 
                 image.Dispose();
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 // Any failure, including a missing logo file or bad path, only turns the result
                 // false; no cause reaches the caller.
@@ -145,7 +145,7 @@ namespace JalsaVel
                 // The caller owns the returned image and must dispose it.
                 return image;
             }
-            catch (Exception e)
+            catch (Exception)
             {
 
             }
