@@ -724,8 +724,6 @@ namespace JalsaVel
                                     break;
                                 }
                             }
-                            // The using block closes the writer on an exception while copying too.
-                            streamWriter.Close();
                         }
                     }
                 }

@@ -55,7 +55,6 @@ namespace JalsaVel
                     // The plain code is written as JPEG first, so a failure while adding the logo
                     // still leaves that file on disk.
                     image.Save(fs, System.Drawing.Imaging.ImageFormat.Jpeg);
-                    fs.Close();
                 }
 
                 if (hasLogo)
@@ -75,10 +74,7 @@ namespace JalsaVel
                     // Saving without a format overwrites the same path with the logo version, and
                     // that format can differ from the JPEG written above.
                     image.Save(filePath);
-                    copyImage.Dispose();
                 }
-
-                image.Dispose();
             }
             catch (Exception)
             {
@@ -88,7 +84,7 @@ namespace JalsaVel
             }
             finally
             {
-                // The images are released on a failure too.
+                // The images are released here, on success and on a failure alike.
                 if (copyImage != null)
                     copyImage.Dispose();
                 if (image != null)

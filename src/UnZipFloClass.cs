@@ -95,8 +95,6 @@ namespace JalsaVel
 
                 }
 
-                s.Close();   
-
                 return true ;
 
             }

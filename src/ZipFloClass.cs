@@ -27,7 +27,6 @@ namespace JalsaVel
                 s.SetLevel(6);
                 zip(strFile, s, strFile);
                 s.Finish();
-                s.Close();
             }
         }
 
