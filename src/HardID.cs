@@ -207,11 +207,12 @@ namespace JalsaVel
                 managementClass = new ManagementClass("Win32_LogicalDiskToPartition");
                 instances = managementClass.GetInstances();
                 string partition = string.Empty;
+                string systemDrive = Environment.GetEnvironmentVariable("SystemDrive").ToLower();
                 // The partition ("Disk #0, Partition #1") that holds the system drive ("C:").
                 foreach (ManagementObject mapping in instances)
                 {
                     if (Regex.Match(mapping.Properties["Dependent"].Value.ToString().ToLower(), "(?<=\").*(?=\")").Value
-                        == Environment.GetEnvironmentVariable("SystemDrive").ToLower())
+                        == systemDrive)
                         partition = Regex.Match(mapping.Properties["Antecedent"].Value.ToString()
         .ToLower(), "(?<=\").*(?=\")").Value;
                 }
